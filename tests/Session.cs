@@ -25,6 +25,16 @@ sealed class Session : IDisposable {
 		Program.Start(prefs);
 	}
 
+	// Loads the stage as the stage select does, and runs its first frame.
+	public string Stage(int stage, bool pass = false) {
+		stageControl.Stage = stage;
+		stageControl.passFlag = pass;
+		int from = output.GetStringBuilder().Length;
+		Engine.LoadLevel("Stage");
+		Program.Command("wait 0.04");
+		return output.ToString().Substring(from);
+	}
+
 	// Runs the commands; returns what they printed.
 	public string Do(params string[] commands) {
 		int from = output.GetStringBuilder().Length;
