@@ -51,10 +51,6 @@ sealed class Session : IDisposable {
 		return Do("screen");
 	}
 
-	public static GameObject Find(string name) {
-		return GameObject.Find(name);
-	}
-
 	public void Dispose() {
 		Console.SetOut(console);
 		File.Delete(prefs);
@@ -71,7 +67,7 @@ static class Android {
 		string root = AppContext.BaseDirectory;
 		while(!File.Exists(Path.Combine(root, "Game.slnx"))) root = Path.GetDirectoryName(root);
 		string output = Path.Combine(Path.GetTempPath(), "android-player");
-		Run("dotnet", "build \"" + Path.Combine(root, "stubs/Player/Player.csproj") + "\" -p:UnityAndroid=true -o \"" + output + "\"", "");
+		Run("dotnet", "build \"" + Path.Combine(root, "stubs/Player/Player.csproj") + "\" -p:UnityAndroid=true --disable-build-servers -o \"" + output + "\"", "");
 		return Path.Combine(output, "Player.dll");
 	});
 

@@ -29,7 +29,7 @@ public class StageTests {
 		Assert.Contains("object wolfMessage", s.Screen());
 		s.Do("wait 1");
 		Assert.Equal(3, stageControl.State);
-		Assert.True(Session.Find("pig").rigidbody.useGravity);
+		Assert.True(GameObject.Find("pig").rigidbody.useGravity);
 		Assert.DoesNotContain("object wolfMessage", s.Screen());
 	}
 
@@ -38,7 +38,7 @@ public class StageTests {
 		using Session s = new Session();
 		Assert.Contains("music bgmStage2", s.Stage(11, true));
 		Assert.Equal(2, stageControl.State);
-		Assert.Equal(40, Session.Find("Camera").transform.position.y);
+		Assert.Equal(40, GameObject.Find("Camera").transform.position.y);
 		Assert.Contains("music bgmStage3", s.Stage(30));
 		Assert.Equal(0, stageControl.State);
 	}
@@ -48,9 +48,9 @@ public class StageTests {
 		s.Stage(stage, true);
 		s.Do("wait 3.1");
 		stageControl.Bird = birds;
-		Session.Find("Camera").transform.localPosition = new Vector3(0, 1150, -150);
-		Session.Find("pig").transform.position = new Vector3(0, 1150, -50);
-		Session.Find("pig").rigidbody.velocity = new Vector3(0, 10, 0);
+		GameObject.Find("Camera").transform.localPosition = new Vector3(0, 1150, -150);
+		GameObject.Find("pig").transform.position = new Vector3(0, 1150, -50);
+		GameObject.Find("pig").rigidbody.velocity = new Vector3(0, 10, 0);
 		s.Do("wait 0.8");
 	}
 
@@ -112,7 +112,7 @@ public class StageTests {
 	public void BigBirdLooksTowardsThePigAndTheWolfLoops() {
 		using Session s = new Session();
 		s.Stage(2);
-		stageControl stage = Session.Find("Control").GetComponent<stageControl>();
+		stageControl stage = GameObject.Find("Control").GetComponent<stageControl>();
 		Assert.Contains("object bigbird Untagged 0 1120 -50 bigbird2_1Texture", s.Screen());
 		string wolf = stage.wolfMaterial.mainTexture.name;
 		foreach(string t in new[] { "0.5", "0.2", "0.2", "0.2" }) {
@@ -120,12 +120,12 @@ public class StageTests {
 			wolf += " " + stage.wolfMaterial.mainTexture.name;
 		}
 		Assert.Equal("wolf1_1Texture wolf1_2Texture wolf1_3Texture wolf1_2Texture wolf1_1Texture", wolf);
-		Session.Find("pig").transform.position = new Vector3(-30, 30, -50);
+		GameObject.Find("pig").transform.position = new Vector3(-30, 30, -50);
 		s.Do("wait 1");
 		Assert.Equal("bigbird1_2Texture", stage.bigbirdMaterial.mainTexture.name);
 		s.Do("wait 0.2");
 		Assert.Equal("bigbird1_3Texture", stage.bigbirdMaterial.mainTexture.name);
-		Session.Find("pig").transform.position = new Vector3(30, 30, -50);
+		GameObject.Find("pig").transform.position = new Vector3(30, 30, -50);
 		s.Do("wait 0.2");
 		Assert.Equal("bigbird3_1Texture", stage.bigbirdMaterial.mainTexture.name);
 	}
