@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine {
 
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Impulse }
 
 	// Mass 1: an impulse adds to the velocity; the engine moves the body each frame.
 	public class Rigidbody : Component {

@@ -18,7 +18,7 @@ namespace UnityEngine {
 
 	public enum RuntimePlatform {
 		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WiiPlayer, WindowsEditor,
-		IPhonePlayer, XBOX360, PS3, Android, NaCl, LinuxPlayer, FlashPlayer
+		IPhonePlayer, XBOX360, PS3, Android, NaCl, FlashPlayer
 	}
 
 	public static class Application {
@@ -42,7 +42,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch {
 		public Vector2 position;
