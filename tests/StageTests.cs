@@ -31,6 +31,14 @@ public class StageTests {
 		Assert.Equal(3, stageControl.State);
 		Assert.True(GameObject.Find("pig").rigidbody.useGravity);
 		Assert.DoesNotContain("object wolfMessage", s.Screen());
+
+		// A map of exactly 100 lines, without the final newline, builds the same.
+		Engine.LoadLevel("Stage");
+		TextAsset map = GameObject.Find("Control").GetComponent<stageControl>().mapCSV01;
+		map.text = map.text.TrimEnd('\n');
+		s.Do("wait 0.04");
+		Assert.Equal(new Vector3(-10, 100, -50), At("Leaf"));
+		Assert.Equal(3, Engine.scene.Count(o => o.tag == "Bird1"));
 	}
 
 	[Fact]

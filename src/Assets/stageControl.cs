@@ -242,7 +242,7 @@ public class stageControl : MonoBehaviour {
 			}
 		}
 
-		for(int x=0; x<=mapCols; x++) {
+		for(int x=0; x<mapCols; x++) {
 			for(int z=0; z<mapRows; z++) {
 				if(myMap[z,x] != 0) {
 					GameObject blockObject = null;
