@@ -531,93 +531,73 @@ public class titleControl : MonoBehaviour{
 		audio.Play();
 
 		storyTexture1.texture = null;
-		int w = Screen.width; 
 		Rect pi = storyTexture1.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture1.pixelInset = pi;
-		int h = Screen.height;
 		pi = storyTexture1.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture1.pixelInset = pi;
-		int x = -Screen.width/2;
 		pi = storyTexture1.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture1.pixelInset = pi;
-		int y = -Screen.height/2;
 		pi = storyTexture1.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture1.pixelInset = pi;
 		
 		storyTexture2.texture = null;
-		w = Screen.width; 
 		pi = storyTexture2.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture2.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture2.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture2.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture2.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture2.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture2.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture2.pixelInset = pi;
 		
 		storyTexture3.texture = null;
-		w = Screen.width; 
 		pi = storyTexture3.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture3.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture3.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture3.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture3.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture3.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture3.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture3.pixelInset = pi;
 
 		storyTexture4.texture = null;
-		w = Screen.width; 
 		pi = storyTexture4.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture4.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture4.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture4.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture4.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture4.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture4.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture4.pixelInset = pi;
 
 		storyTexture5.texture = null;
-		w = Screen.width; 
 		pi = storyTexture5.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture5.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture5.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture5.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture5.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture5.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture5.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture5.pixelInset = pi;
 		
 		storyTexture1.texture = openingImage1_1;
@@ -636,30 +616,25 @@ public class titleControl : MonoBehaviour{
 		yield return new WaitForSeconds(5.0f);
 
 		while(storyTexture1.pixelInset.x < Screen.width*2){
-			float tmp_x = storyTexture1.pixelInset.x+40; 
-			Rect tmp_pi = storyTexture1.pixelInset;
-			tmp_pi.x = tmp_x; 
-			storyTexture1.pixelInset = tmp_pi;
+			pi = storyTexture1.pixelInset;
+			pi.x += 40;
+			storyTexture1.pixelInset = pi;
 
-			float tmp_x2 = storyTexture2.pixelInset.x-40; 
-			Rect tmp_pi2 = storyTexture2.pixelInset;
-			tmp_pi2.x = tmp_x2; 
-			storyTexture2.pixelInset = tmp_pi2;
+			pi = storyTexture2.pixelInset;
+			pi.x -= 40;
+			storyTexture2.pixelInset = pi;
 
-			float tmp_x3 = storyTexture3.pixelInset.x+40; 
-			Rect tmp_pi3 = storyTexture3.pixelInset;
-			tmp_pi3.x = tmp_x3; 
-			storyTexture3.pixelInset = tmp_pi3;
+			pi = storyTexture3.pixelInset;
+			pi.x += 40;
+			storyTexture3.pixelInset = pi;
 
-			float tmp_x4 = storyTexture4.pixelInset.x-40; 
-			Rect tmp_pi4 = storyTexture4.pixelInset;
-			tmp_pi4.x = tmp_x4; 
-			storyTexture4.pixelInset = tmp_pi4;
+			pi = storyTexture4.pixelInset;
+			pi.x -= 40;
+			storyTexture4.pixelInset = pi;
 
-			float tmp_x5 = storyTexture5.pixelInset.y-40; 
-			Rect tmp_pi5 = storyTexture5.pixelInset;
-			tmp_pi5.y = tmp_x5; 
-			storyTexture5.pixelInset = tmp_pi5;
+			pi = storyTexture5.pixelInset;
+			pi.y -= 40;
+			storyTexture5.pixelInset = pi;
 
 			yield return new WaitForSeconds(0.05f);
 		}
@@ -676,93 +651,73 @@ public class titleControl : MonoBehaviour{
 		audio.Play();
 		
 		storyTexture1.texture = null;
-		int w = Screen.width; 
 		Rect pi = storyTexture1.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture1.pixelInset = pi;
-		int h = Screen.height;
 		pi = storyTexture1.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture1.pixelInset = pi;
-		int x = -Screen.width/2;
 		pi = storyTexture1.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture1.pixelInset = pi;
-		int y = -Screen.height/2;
 		pi = storyTexture1.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture1.pixelInset = pi;
 		
 		storyTexture2.texture = null;
-		w = Screen.width; 
 		pi = storyTexture2.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture2.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture2.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture2.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture2.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture2.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture2.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture2.pixelInset = pi;
 		
 		storyTexture3.texture = null;
-		w = Screen.width; 
 		pi = storyTexture3.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture3.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture3.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture3.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture3.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture3.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture3.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture3.pixelInset = pi;
 
 		storyTexture4.texture = null;
-		w = Screen.width; 
 		pi = storyTexture4.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture4.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture4.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture4.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture4.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture4.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture4.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture4.pixelInset = pi;
 
 		storyTexture5.texture = null;
-		w = Screen.width; 
 		pi = storyTexture5.pixelInset;
-		pi.width = w; 
+		pi.width = Screen.width;
 		storyTexture5.pixelInset = pi;
-		h = Screen.height;
 		pi = storyTexture5.pixelInset;
-		pi.height = h; 
+		pi.height = Screen.height;
 		storyTexture5.pixelInset = pi;
-		x = -Screen.width/2;
 		pi = storyTexture5.pixelInset;
-		pi.x = x; 
+		pi.x = -Screen.width/2;
 		storyTexture5.pixelInset = pi;
-		y = -Screen.height/2;
 		pi = storyTexture5.pixelInset;
-		pi.y = y; 
+		pi.y = -Screen.height/2;
 		storyTexture5.pixelInset = pi;
 		
 		storyTexture1.texture = endingImage1_1;
@@ -778,30 +733,25 @@ public class titleControl : MonoBehaviour{
 		yield return new WaitForSeconds(5.0f);
 
 		while(storyTexture1.pixelInset.x > -Screen.width*2){
-			float tmp_x = storyTexture1.pixelInset.x-40; 
-			Rect tmp_pi = storyTexture1.pixelInset;
-			tmp_pi.x = tmp_x; 
-			storyTexture1.pixelInset = tmp_pi;
+			pi = storyTexture1.pixelInset;
+			pi.x -= 40;
+			storyTexture1.pixelInset = pi;
 			
-			float tmp_x2 = storyTexture2.pixelInset.x+40; 
-			Rect tmp_pi2 = storyTexture2.pixelInset;
-			tmp_pi2.x = tmp_x2; 
-			storyTexture2.pixelInset = tmp_pi2;
+			pi = storyTexture2.pixelInset;
+			pi.x += 40;
+			storyTexture2.pixelInset = pi;
 			
-			float tmp_x3 = storyTexture3.pixelInset.x-40; 
-			Rect tmp_pi3 = storyTexture3.pixelInset;
-			tmp_pi3.x = tmp_x3; 
-			storyTexture3.pixelInset = tmp_pi3;
+			pi = storyTexture3.pixelInset;
+			pi.x -= 40;
+			storyTexture3.pixelInset = pi;
 			
-			float tmp_x4 = storyTexture4.pixelInset.x+40; 
-			Rect tmp_pi4 = storyTexture4.pixelInset;
-			tmp_pi4.x = tmp_x4; 
-			storyTexture4.pixelInset = tmp_pi4;
+			pi = storyTexture4.pixelInset;
+			pi.x += 40;
+			storyTexture4.pixelInset = pi;
 			
-			float tmp_x5 = storyTexture5.pixelInset.x+40; 
-			Rect tmp_pi5 = storyTexture5.pixelInset;
-			tmp_pi5.x = tmp_x5; 
-			storyTexture5.pixelInset = tmp_pi5;
+			pi = storyTexture5.pixelInset;
+			pi.x += 40;
+			storyTexture5.pixelInset = pi;
 			
 			yield return new WaitForSeconds(0.05f);
 		}
