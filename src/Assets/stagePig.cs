@@ -355,7 +355,6 @@ public class stagePig : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator PlayPigAnimation()
 	{
-		bool x = true;
 		int loopCount = 0;
 		for (;;)
 		{
@@ -391,88 +390,88 @@ public class stagePig : UnityEngine.MonoBehaviour
 			{
 				loopCount = 0;
 			}
-			if (this.rightFlag == x)
+			if (this.rightFlag)
 			{
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_1Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_2Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_3Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_4Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_5Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_6Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_7Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.rightFlag == x)
+				if (this.rightFlag)
 				{
 					this.pig1Material.mainTexture = this.pig2_8Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
 				this.rightFlag = false;
 			}
-			else if (this.leftFlag == x)
+			else if (this.leftFlag)
 			{
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_1Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_2Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_3Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_4Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_5Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_6Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_7Texture;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.1f);
-				if (this.leftFlag == x)
+				if (this.leftFlag)
 				{
 					this.pig1Material.mainTexture = this.pig3_8Texture;
 				}
