@@ -46,8 +46,8 @@ public class stageControl : MonoBehaviour {
 	public Camera playerCamera;
 	public GameObject wolfMessage;
 	public GameObject stageCenter;
-	private int mapCols = 100;
-	private int mapRows = 9;
+	private int mapRows = 100;
+	private int mapCols = 9;
 	public TextAsset mapCSV01;
 	public TextAsset mapCSV02;
 	public TextAsset mapCSV03;
@@ -136,7 +136,6 @@ public class stageControl : MonoBehaviour {
 		*/
 
 	void Start () {
-		bool ActiveFlag = true;
 		TextAsset myCSV = null;
 
 		switch(Stage) {
@@ -232,18 +231,18 @@ public class stageControl : MonoBehaviour {
 			break;
 		}
 
-		string[] tempCSV = myCSV.text.Split("\n"[0]);
-		int[,] myMap = new int[mapCols, tempCSV.Length];
+		string[] tempCSV = myCSV.text.Split('\n');
+		int[,] myMap = new int[mapRows, tempCSV.Length];
 		for(int i=0; i<tempCSV.Length; i++) {
-			string[] cols = tempCSV[i].Split(","[0]);
+			string[] cols = tempCSV[i].Split(',');
 			if(cols.Length > 1) {
 				for(int j=0; j<cols.Length; j++)
 					myMap[j,i] = int.Parse(cols[j]);
 			}
 		}
 
-		for(int x=0; x<mapCols; x++) {
-			for(int z=0; z<mapRows; z++) {
+		for(int x=0; x<mapRows; x++) {
+			for(int z=0; z<mapCols; z++) {
 				if(myMap[z,x] != 0) {
 					GameObject blockObject = null;
 					int height = 0;
@@ -329,7 +328,7 @@ public class stageControl : MonoBehaviour {
 						break;
 					}
 					
-					GameObject _object = (GameObject)Instantiate(blockObject, new Vector3((z-mapRows/2) * 10, -(x-mapCols/2-4) * 10 + height + 550, -50+displace), transform.rotation);
+					GameObject _object = (GameObject)Instantiate(blockObject, new Vector3((z-mapCols/2) * 10, -(x-mapRows/2-4) * 10 + height + 550, -50+displace), transform.rotation);
 					_object.transform.parent = stageCenter.transform;
 					
 					switch(myMap[z,x]) {
@@ -414,7 +413,7 @@ public class stageControl : MonoBehaviour {
 
 		State = 0;
 
-		if(passFlag == ActiveFlag) {
+		if(passFlag) {
 			Vector3 cameraPosition = playerCamera.transform.localPosition;
 			cameraPosition.y = 40;
 			playerCamera.transform.localPosition = cameraPosition;
@@ -638,11 +637,11 @@ public class stageControl : MonoBehaviour {
 		else dispStr2 = ("00000000"+highScore).Substring(("00000000"+highScore).Length - 8);
 
 		GUI.DrawTexture(new Rect(10,10,scoreIcon.width,scoreIcon.height), scoreIcon);
-		GUI.Label(new Rect(47,12,180,28), string.Empty + dispStr, labelStyleS);
-		GUI.Label(new Rect(45,10,180,28), string.Empty + dispStr, labelStyle);
+		GUI.Label(new Rect(47,12,180,28), dispStr, labelStyleS);
+		GUI.Label(new Rect(45,10,180,28), dispStr, labelStyle);
 		GUI.DrawTexture(new Rect(245,10,highscoreIcon.width,highscoreIcon.height), highscoreIcon);
-		GUI.Label(new Rect(282,12,180,28), string.Empty + dispStr2, labelStyleS);
-		GUI.Label(new Rect(280,10,180,28), string.Empty + dispStr2, labelStyle);
+		GUI.Label(new Rect(282,12,180,28), dispStr2, labelStyleS);
+		GUI.Label(new Rect(280,10,180,28), dispStr2, labelStyle);
 
 		for(int i=0; i<3; i++) {
 			if(i < Bird) GUI.DrawTexture(new Rect(10+i*32,42,birdMIcon.width,birdMIcon.height), birdMIcon);
